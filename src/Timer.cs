@@ -120,10 +120,10 @@ public class Timer : MonoBehaviour
                 currentTime += Time.deltaTime;
             }
 
-            // 75.5 seconds gives 1 minute and 15 seconds.
+            // 75.5 seconds gives 1 minute, 15 seconds and 500 milliseconds.
             int minutes = (int)currentTime / 60;
             int seconds = (int)currentTime % 60;
-            int milliseconds = (int)(currentTime * 100f) % 100;
+            int milliseconds = (int)(currentTime * 1000f) % 1000;
 
             lapTimer.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliseconds);
         }
