@@ -82,16 +82,18 @@ public class QualityManager : MonoBehaviour
             if (qualityLevelIndexes[index] >= QualitySettings.names.Length)
         {
 
+            // Above the top the highest level is set, and the slot that maps to it is saved.
             QualitySettings.SetQualityLevel(
-                          qualityLevelIndexes[QualitySettings.names.Length - 1]);
+                          QualitySettings.names.Length - 1);
 
             SaveManager.SaveQualitySetting(
-                                     QualitySettings.names.Length - 1);
+                                     QualitySettings.names.Length - 1 - qualityLevelIndexes[0]);
         }
         else
         {
-            QualitySettings.SetQualityLevel(qualityLevelIndexes[0]);
-            SaveManager.SaveQualitySetting(0);
+            // Below level 0 the lowest level is set, and the slot that maps to it is saved.
+            QualitySettings.SetQualityLevel(0);
+            SaveManager.SaveQualitySetting(-qualityLevelIndexes[0]);
         }
     }
 
