@@ -127,20 +127,11 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        /// <summary>Calls the script's method of that name, when it has one. As in the engine, what
-        /// it throws is logged and the frame goes on.</summary>
+        /// <summary>Calls the script's method of that name, when it has one.</summary>
         internal object Call(string method, params object[] args)
         {
             MethodInfo info = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            try
-            {
-                return info?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
-            }
-            catch (Exception e)
-            {
-                Debug.Log("error: " + e.Message);
-                return null;
-            }
+            return PlayerLoop.Logged(() => info?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null));
         }
 
         public void StartCoroutine(string methodName) => PlayerLoop.Start(this, methodName, (IEnumerator)Call(methodName));
@@ -248,6 +239,20 @@ namespace UnityEngine
             ? new[] { o }.Concat(o.transform.Cast<Transform>().SelectMany(t => Active(t.gameObject)))
             : Enumerable.Empty<GameObject>();
 
+        /// <summary>As in the engine, what a script throws is logged and the frame goes on.</summary>
+        internal static T Logged<T>(Func<T> script)
+        {
+            try
+            {
+                return script();
+            }
+            catch (Exception e)
+            {
+                Debug.Log("error: " + e.Message);
+                return default;
+            }
+        }
+
         internal static void Start(MonoBehaviour owner, string name, IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine { owner = owner, name = name, routine = routine };
@@ -257,16 +262,7 @@ namespace UnityEngine
 
         private static void Step(Coroutine coroutine)
         {
-            bool more = false;
-            try
-            {
-                more = coroutine.routine.MoveNext();
-            }
-            catch (Exception e)
-            {
-                Debug.Log("error: " + e.Message);
-            }
-            if (!more)
+            if (!Logged(coroutine.routine.MoveNext))
             {
                 coroutines.Remove(coroutine);
                 return;
