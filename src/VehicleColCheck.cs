@@ -56,9 +56,10 @@ public class VehicleColCheck : MonoBehaviour
     void OnTriggerStay(Collider collision)
     {
         // Only the body trigger raises drift friction, and it is re-applied every physics step
-        // while touching.
+        // while touching; a restore left running from an earlier exit stops.
         if (collision.tag != "CheckPoint" && transform.tag == "BodyTrigger")
         {
+            StopAllCoroutines();
             carControl.SidewaysWheelFriction.driftValue = 800f;
         }
     }

@@ -66,6 +66,12 @@ public class RaceTests
         Assert.DoesNotContain("drift 300,", r.Screen());
         r.Command("wait 2");
         Shows(r, "drift 300, collision False");
+        r.Command("enter Wall");
+        r.Command("exit Wall");
+        r.Command("wait 0.5");
+        r.Command("enter Wall");
+        r.Command("wait 0.5");
+        Shows(r, "drift 800, collision True");
     }
 
     [Fact]

@@ -139,6 +139,8 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => PlayerLoop.Start(this, null, routine);
 
         public void StopCoroutine(string methodName) => PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
+
+        public void StopAllCoroutines() => PlayerLoop.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class Transform : Component, IEnumerable
