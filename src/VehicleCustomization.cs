@@ -298,7 +298,7 @@ public class VehicleCustomization : MonoBehaviour
         //Create a number of buttons
         for (int a = 0; a < count; a++)
         {
-            Transform myCustom = GameObject.Instantiate(customizationButton, new Vector2(0, 0), Quaternion.identity) as Transform; ;
+            Transform myCustom = GameObject.Instantiate(customizationButton, new Vector2(0, 0), Quaternion.identity);
             myCustom.SetParent(customizationElementContainer.transform, false);
             Button button = myCustom.GetComponent<Button>();
             button.GetComponent<CustomizationIndex>().index = a;

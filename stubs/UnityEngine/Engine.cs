@@ -14,14 +14,14 @@ namespace UnityEngine
         public virtual string name { get; set; }
 
         /// <summary>A deep copy of the prefab with fresh components, woken at once and put in the scene.</summary>
-        public static Object Instantiate(Object original, Vector2 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector2 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = source.Copy();
             copy.name = source.name + "(Clone)";
             PlayerLoop.roots.Add(copy);
             if (copy.activeSelf) copy.Activate();
-            return original is GameObject ? copy : copy.components[source.components.IndexOf((Component)original)];
+            return (T)(original is GameObject ? copy : (Object)copy.components[source.components.IndexOf((Component)(Object)original)]);
         }
 
         /// <summary>The components of that type on the scene's active objects.</summary>
