@@ -66,8 +66,8 @@ public class Timer : MonoBehaviour
     }
 
     /// <summary>
-    /// Each light is lit from the last child to the first, one per second with a beep. Every third
-    /// child is then lit together as the go signal. With 5 lights, go comes at 6 s.
+    /// Each light is lit from the last child to the first, one per second with a beep. The third
+    /// child of every light is then lit together as the go signal. With 5 lights, go comes at 6 s.
     /// </summary>
     IEnumerator StartPreTimer()
     {

@@ -24,7 +24,8 @@ public class VehicleColCheck : MonoBehaviour
 
     void Start()
     {
-        // The flag starts true so the first non-checkpoint trigger entry registers a contact.
+        // isCheckPointAlreadyPassed starts true so the first non-checkpoint trigger entry registers
+        // a contact.
         collisionCheck = false;
         isCheckPointAlreadyPassed = true;
         carControl = transform.root.GetComponent<CarControl>();

@@ -23,10 +23,9 @@ public class VehicleDecal
 
     #region Main Methods
 
-    public VehicleDecal(Sprite vehicleDecal, Sprite vehicleDecalSpriteReverse, int vehicleDecalPrice)
+    public VehicleDecal(Sprite vehicleDecalSprite, Sprite vehicleDecalSpriteReverse, int vehicleDecalPrice)
     {
-        // The constructor takes sprite, reverse sprite, then price, which is not the field order.
-        this.vehicleDecalSprite = vehicleDecal;
+        this.vehicleDecalSprite = vehicleDecalSprite;
         this.vehicleDecalPrice = vehicleDecalPrice;
         this.vehicleDecalSpriteReverse = vehicleDecalSpriteReverse;
     }
