@@ -246,7 +246,6 @@ public class VehicleCustomization : MonoBehaviour
         // isStart only silences the paint sound for COLOR when the panel first opens.
         int count = 0;
         Transform customizationButton = null;
-        string savedData = string.Empty;
         switch (state)
         {
             case CustomizationState.COLOR:
